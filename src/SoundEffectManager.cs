@@ -22,7 +22,17 @@ public class SoundEffectManager : MonoBehaviour
         var effectName = tagName;
         if (effectName == "ACC")
         {
+            audio.clip = audioACC;
         }
+        else if (effectName == "DEC")
+            audio.clip = audioDEC;
+        else if (effectName == "ItemLonger")
+            audio.clip = audioBigger;
+        else if (effectName == "ItemShorter")
+            audio.clip = audioSmaller;
+        else
+            return;
+        audio.Play();
     }
 
     public virtual void Main()
