@@ -1,5 +1,4 @@
-// Stands in for the game's Unity scenes: builds each level that the scripts load from the real classes,
-// wired as the scripts expect. The tests build the same levels.
+// Stands in for the Unity scenes: builds each level from the game's classes. The tests use it too.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -34,25 +33,28 @@ public static class Levels
 
 	static void Title ()
 	{
-		TitleController title = Make ("Title", typeof(TitleController)).GetComponent<TitleController> ();
+		TitleController title = Make ("Title", typeof(AudioSource), typeof(TitleController)).GetComponent<TitleController> ();
 		title.bgm = Make ("BGM", typeof(AudioSource));
 		title.creditsSound = Make ("CreditsSound", typeof(AudioSource)).GetComponent<AudioSource> ();
-		title.startText = Make ("StartText", typeof(Text), typeof(Animator)).GetComponent<Text> ();
-		title.screenFader = Make ("ScreenFader", typeof(Image), typeof(Animator)).GetComponent<Image> ();
+		title.startText = StartText ();
+		title.screenFader = ScreenFader ();
 	}
+
+	static Text StartText () { return Make ("StartText", typeof(Text), typeof(Animator)).GetComponent<Text> (); }
+	static Image ScreenFader () { return Make ("ScreenFader", typeof(Image), typeof(Animator)).GetComponent<Image> (); }
 
 	static void Tutorial ()
 	{
 		TutorialController tutorial = Make ("Tutorial", typeof(AudioSource), typeof(TutorialController)).GetComponent<TutorialController> ();
-		tutorial.startText = Make ("StartText", typeof(Text), typeof(Animator)).GetComponent<Text> ();
-		tutorial.screenFader = Make ("ScreenFader", typeof(Image), typeof(Animator)).GetComponent<Image> ();
+		tutorial.startText = StartText ();
+		tutorial.screenFader = ScreenFader ();
 	}
 
 	// a field of x in [-8, 8] between walls at z = -5 and 5, each paddle behind its brick group
 	static void Playing ()
 	{
 		GameObject game = Make ("GameController", typeof(GameController));
-		game.GetComponent<GameController> ().health = new int[] { 3, 3 };
+		game.GetComponent<GameController> ().health = new[] { 3, 3 };
 		GameObject itemUI = Make ("ItemUI", typeof(Text), typeof(ItemUIController));
 		GameObject reverbZone = Make ("ReverbZone", typeof(AudioSource), typeof(AudioSpeed));
 		for (int side = -1; side <= 1; side += 2)

@@ -1,5 +1,4 @@
-// Stands in for the Unity player: loads the title, presses the keys given on the command line (space, c, escape)
-// a few seconds apart, lets a match play to its end, and prints what happens once a second of game time.
+// Stands in for the Unity player: loads the title, presses the keys given 4 s apart, lets a match end, prints each second.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -12,8 +11,7 @@ foreach (string key in args) {
 	Engine.Press (key);
 	Play (4);
 }
-GameObject game = GameObject.Find ("GameController");
-for (int second = 0; game != null && game.GetComponent<GameController> ().isPlaying && second < 600; second++)
+while (Engine.time < 600 && GameObject.Find ("GameController")?.GetComponent<GameController> ().isPlaying == true)
 	Play (1);
 
 void Play (int seconds)

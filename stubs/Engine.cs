@@ -1,11 +1,8 @@
-// Stand-in for the Unity player's own side, not Unity itself: the scene, levels, keys and a frame loop on a fixed
-// step of game time that calls the scripts as the engine does (Start, FixedUpdate, box collisions, Update,
-// coroutines, delayed Destroy). The host (the example or the tests) builds the levels and drives it.
+// Stand-in for the Unity engine's own side, not Unity: scene, levels, keys and a frame loop calling the scripts.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -14,19 +11,17 @@ namespace UnityEngine
 		public const float step = 0.02f;
 		public static float time;
 		public static bool quit;
-		public static List<GameObject> scene = new List<GameObject> ();
-		public static Dictionary<string, Action> levels = new Dictionary<string, Action> ();
-		public static HashSet<string> held = new HashSet<string> ();
-		internal static HashSet<string> released = new HashSet<string> ();
+		public static List<GameObject> scene = new ();
+		public static Dictionary<string, Action> levels = new ();
+		public static HashSet<string> held = new ();
+		internal static HashSet<string> released = new ();
 		internal static string nextLevel;
-		internal static Dictionary<GameObject, float> destroys = new Dictionary<GameObject, float> ();
-		static List<Routine> routines = new List<Routine> ();
-		static HashSet<(GameObject, GameObject)> touching = new HashSet<(GameObject, GameObject)> ();
+		internal static Dictionary<GameObject, float> destroys = new ();
+		static List<Routine> routines = new ();
+		static HashSet<(GameObject, GameObject)> touching = new ();
 
-		internal class Routine
+		internal record Routine (MonoBehaviour owner, IEnumerator body)
 		{
-			public MonoBehaviour owner;
-			public IEnumerator body;
 			public float wake;
 		}
 
@@ -44,14 +39,6 @@ namespace UnityEngine
 
 		static void Frame ()
 		{
-			if (nextLevel != null) {
-				scene.Clear ();
-				routines.Clear ();
-				destroys.Clear ();
-				Application.loadedLevelName = nextLevel;
-				nextLevel = null;
-				levels [Application.loadedLevelName] ();
-			}
 			time += step;
 			List<MonoBehaviour> scripts = scene.SelectMany (o => o.components.OfType<MonoBehaviour> ()).ToList ();
 			foreach (MonoBehaviour script in scripts.Where (s => !s.started)) {
@@ -71,6 +58,14 @@ namespace UnityEngine
 				routines.RemoveAll (r => r.owner.gameObject == gone);
 			}
 			released.Clear ();
+			if (nextLevel != null) {
+				scene.Clear ();
+				routines.Clear ();
+				destroys.Clear ();
+				Application.loadedLevelName = nextLevel;
+				nextLevel = null;
+				levels [Application.loadedLevelName] ();
+			}
 		}
 
 		// moves each Rigidbody, then sends OnCollisionEnter to both sides of each pair of boxes that begin to overlap
@@ -79,13 +74,11 @@ namespace UnityEngine
 			foreach (GameObject body in scene.Where (o => o.rigidbody != null))
 				body.transform.position += body.rigidbody.velocity * step;
 			List<GameObject> boxes = scene.Where (o => o.GetComponent<Collider> () != null).ToList ();
-			HashSet<(GameObject, GameObject)> overlaps = new HashSet<(GameObject, GameObject)> ();
+			HashSet<(GameObject, GameObject)> overlaps = new ();
 			for (int i = 0; i < boxes.Count; i++)
 				for (int j = i + 1; j < boxes.Count; j++) {
-					Transform a = boxes [i].transform, b = boxes [j].transform;
-					if (Math.Abs (a.position.x - b.position.x) * 2 >= a.localScale.x + b.localScale.x
-					    || Math.Abs (a.position.y - b.position.y) * 2 >= a.localScale.y + b.localScale.y
-					    || Math.Abs (a.position.z - b.position.z) * 2 >= a.localScale.z + b.localScale.z)
+					Vector3 gap = Nearest (boxes [i], boxes [j]) + -boxes [i].transform.position, size = boxes [i].transform.localScale;
+					if (Math.Abs (gap.x) * 2 >= size.x || Math.Abs (gap.y) * 2 >= size.y || Math.Abs (gap.z) * 2 >= size.z)
 						continue;
 					overlaps.Add ((boxes [i], boxes [j]));
 					if (touching.Contains ((boxes [i], boxes [j])))
@@ -96,14 +89,18 @@ namespace UnityEngine
 			touching = overlaps;
 		}
 
-		// the contact point is the point of the other's box nearest this one's centre
-		static void Collide (GameObject self, GameObject other)
+		// the point of the other's box nearest this one's centre; the boxes overlap where it is inside this one
+		static Vector3 Nearest (GameObject self, GameObject other)
 		{
 			Vector3 centre = self.transform.position, at = other.transform.position, half = other.transform.localScale * 0.5f;
-			Vector3 point = new Vector3 (Math.Clamp (centre.x, at.x - half.x, at.x + half.x),
+			return new Vector3 (Math.Clamp (centre.x, at.x - half.x, at.x + half.x),
 				Math.Clamp (centre.y, at.y - half.y, at.y + half.y), Math.Clamp (centre.z, at.z - half.z, at.z + half.z));
+		}
+
+		static void Collide (GameObject self, GameObject other)
+		{
 			Collision collision = new Collision { collider = other.GetComponent<Collider> (), gameObject = other,
-				contacts = new [] { new ContactPoint { point = point } } };
+				contacts = new [] { new ContactPoint { point = Nearest (self, other) } } };
 			foreach (MonoBehaviour script in self.components.OfType<MonoBehaviour> ().ToList ())
 				Send (script, "OnCollisionEnter", collision);
 		}
@@ -111,7 +108,7 @@ namespace UnityEngine
 		// calls a message method by name; one that returns IEnumerator runs as a coroutine
 		internal static void Send (MonoBehaviour script, string message, params object[] args)
 		{
-			MethodInfo method = script.GetType ().GetMethod (message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			var method = script.GetType ().GetMethod (message);
 			if (method != null && method.Invoke (script, args) is IEnumerator routine)
 				script.StartCoroutine (routine);
 		}

@@ -1,5 +1,4 @@
-// Stand-in for the Unity 4 engine (UnityEngine), not Unity itself: only the members the game's scripts call,
-// each doing its work in a plain form. The frame loop that drives the scripts is in Engine.cs.
+// Stand-in for the Unity 4 API (UnityEngine), not Unity: only what the game's scripts call, in a plain form.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -20,8 +19,7 @@ namespace UnityEngine
 		// copies the tag, the transform and every component with its public fields, as Unity copies serialized fields
 		public static Object Instantiate (Object original)
 		{
-			GameObject source = (GameObject)original, copy = new GameObject (source.name + "(Clone)");
-			copy.tag = source.tag;
+			GameObject source = (GameObject)original, copy = new GameObject (source.name + "(Clone)") { tag = source.tag };
 			copy.components.Clear ();
 			foreach (Component part in source.components) {
 				Component clone = copy.Add ((Component)Activator.CreateInstance (part.GetType ()));
@@ -43,7 +41,7 @@ namespace UnityEngine
 	public class GameObject : Object
 	{
 		public string tag = "Untagged";
-		internal List<Component> components = new List<Component> ();
+		internal List<Component> components = new ();
 
 		public GameObject (string name)
 		{
@@ -58,13 +56,7 @@ namespace UnityEngine
 		public Component GetComponent (Type type) { return components.Find (type.IsInstanceOfType); }
 		public T GetComponent<T> () where T : Component { return (T)GetComponent (typeof(T)); }
 
-		public Component AddComponent (Type type)
-		{
-			foreach (RequireComponent required in type.GetCustomAttributes (typeof(RequireComponent), true))
-				if (GetComponent (required.type) == null)
-					AddComponent (required.type);
-			return Add ((Component)Activator.CreateInstance (type));
-		}
+		public Component AddComponent (Type type) { return Add ((Component)Activator.CreateInstance (type)); }
 
 		public T AddComponent<T> () where T : Component { return (T)AddComponent (typeof(T)); }
 
@@ -87,7 +79,6 @@ namespace UnityEngine
 		public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
 		public AudioSource audio { get { return GetComponent<AudioSource> (); } }
 		public Renderer renderer { get { return GetComponent<Renderer> (); } }
-		public Component GetComponent (Type type) { return gameObject.GetComponent (type); }
 		public T GetComponent<T> () where T : Component { return gameObject.GetComponent<T> (); }
 	}
 
@@ -97,7 +88,7 @@ namespace UnityEngine
 
 		public void StartCoroutine (IEnumerator routine)
 		{
-			Engine.Resume (new Engine.Routine { owner = this, body = routine });
+			Engine.Resume (new Engine.Routine (this, routine));
 		}
 
 		public void InvokeRepeating (string methodName, float time, float repeatRate)
@@ -120,13 +111,8 @@ namespace UnityEngine
 		public Vector3 position;
 		public Quaternion rotation;
 		public Vector3 localScale = new Vector3 (1, 1, 1);
-		Transform parentTransform;
-		List<Transform> children = new List<Transform> ();
-
-		public Transform parent {
-			get { return parentTransform; }
-			set { parentTransform = value; value.children.Add (this); }
-		}
+		List<Transform> children = new ();
+		public Transform parent { set { value.children.Add (this); } }
 
 		// turns the position (and the children's) by angle degrees about the axis through point
 		public void RotateAround (Vector3 point, Vector3 axis, float angle)
@@ -177,9 +163,9 @@ namespace UnityEngine
 
 	public class Animator : Component
 	{
-		Dictionary<string, bool> bools = new Dictionary<string, bool> ();
+		Dictionary<string, bool> bools = new ();
 		public void SetBool (string name, bool value) { bools [name] = value; }
-		public bool GetBool (string name) { return bools.ContainsKey (name) && bools [name]; }
+		public bool GetBool (string name) { return bools.GetValueOrDefault (name); }
 	}
 
 	public class Renderer : Component
@@ -191,13 +177,12 @@ namespace UnityEngine
 
 	public class Material
 	{
-		public Color color = new Color (1, 1, 1, 1);
+		public Color color = new Color { r = 1, g = 1, b = 1, a = 1 };
 	}
 
 	public struct Color
 	{
 		public float r, g, b, a;
-		public Color (float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 	}
 
 	public struct Vector3
