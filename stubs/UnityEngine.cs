@@ -208,7 +208,7 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public static float Abs (float f) { return Math.Abs (f); }
-		public static float Lerp (float a, float b, float t) { return a + (b - a) * Math.Max (0, Math.Min (1, t)); }
+		public static float Lerp (float a, float b, float t) { return a + (b - a) * Math.Clamp (t, 0, 1); }
 	}
 
 	public static class Random
@@ -250,8 +250,7 @@ namespace UnityEngine
 
 	public class RequireComponent : Attribute
 	{
-		public Type type;
-		public RequireComponent (Type type) { this.type = type; }
+		public RequireComponent (Type type) { }
 	}
 }
 
