@@ -19,12 +19,9 @@ public class PlayerProperty : MonoBehaviour
     {
         if (this.transform.localScale.z < this.maxLength)
         {
-            var currentScaleAdded = ((this.transform.localScale.z) + (this.longerStep));
-            Vector3 v3 = this.transform.localScale;
-            Vector3 scale = v3;
-            scale.z = currentScaleAdded;
-            Vector3 newScale = scale;
-            this.transform.localScale = newScale;
+            Vector3 scale = this.transform.localScale;
+            scale.z += this.longerStep;
+            this.transform.localScale = scale;
         }
     }
 
@@ -32,12 +29,9 @@ public class PlayerProperty : MonoBehaviour
     {
         if (this.transform.localScale.z > this.minLength)
         {
-            var currentScaleSubtracted = ((this.transform.localScale.z) - (this.longerStep));
-            Vector3 v3 = this.transform.localScale;
-            Vector3 scale = v3;
-			scale.z = currentScaleSubtracted;
-            Vector3 nextScale = scale;
-            this.transform.localScale = nextScale;
+            Vector3 scale = this.transform.localScale;
+            scale.z -= this.longerStep;
+            this.transform.localScale = scale;
         }
     }
 
