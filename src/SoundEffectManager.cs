@@ -19,16 +19,15 @@ public class SoundEffectManager : MonoBehaviour
 
     public virtual void PlayEffect(string tagName)
     {
-        var effectName = tagName;
-        if (effectName == "ACC")
+        if (tagName == "ACC")
         {
             audio.clip = audioACC;
         }
-        else if (effectName == "DEC")
+        else if (tagName == "DEC")
             audio.clip = audioDEC;
-        else if (effectName == "ItemLonger")
+        else if (tagName == "ItemLonger")
             audio.clip = audioBigger;
-        else if (effectName == "ItemShorter")
+        else if (tagName == "ItemShorter")
             audio.clip = audioSmaller;
         else
             return;
