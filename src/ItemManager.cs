@@ -21,31 +21,31 @@ public class ItemManager : MonoBehaviour
 	public virtual void  Update ()
 	{
 		if(!((GameController)  gameController.GetComponent(typeof(GameController))).isPlaying)
-			generateIsOff ();
+			clearItems ();
 	}
 
 
 	public virtual void  Spawn ()
 	{
 		Vector3 gridArea = new Vector3 (6, 1, 6);
-		generateIsLand (objects, gridArea);
+		spawnRandomItem (objects, gridArea);
 	}
 	
-	public virtual void  generateIsOff ()
+	public virtual void  clearItems ()
 	{
 		int i = 0;
 		while (i < objects.Length) {
 			string objectTag = objects [i].tag;
 			GameObject[] existObjects = GameObject.FindGameObjectsWithTag (objectTag);
 			//start to iterate and destory them one by one 
-			foreach (GameObject point in existObjects)
-				Destroy (point);
+			foreach (GameObject item in existObjects)
+				Destroy (item);
 			i++;
 		}
 	}
 	
 	
-	public virtual void  generateIsLand (GameObject[] objectList, Vector3 area)
+	public virtual void  spawnRandomItem (GameObject[] objectList, Vector3 area)
 	{
 		//choose where to spawn an item
 		Vector2 rand2 = new Vector2 (Random.value * area.x, Random.value * area.z);

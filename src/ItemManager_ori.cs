@@ -19,12 +19,12 @@ public class ItemManager_ori : MonoBehaviour {
 		{
 			//spawns the collecitem in random location
 			Vector3 gridArea = new Vector3(8,1,7);
-			generateIsLand(objects,gridArea);
+			spawnRandomItem(objects,gridArea);
 
 		}
 	}
 	
-	public virtual void  generateIsLand (GameObject[] objectList, Vector3 area)
+	public virtual void  spawnRandomItem (GameObject[] objectList, Vector3 area)
 	{
 		Vector2 rand2 = new Vector2(Random.value * area.x , Random.value * area.z);
 		Vector3 pos = new Vector3(-4 + rand2.x ,1,-3 + rand2.y);
